@@ -1,9 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Controls;
-using DevExpress.XtraGrid.Columns;
 using Octopus.Plugin.Contract;
 
 namespace Octopus.Plugin.OfficialExport2Web
