@@ -31,9 +31,18 @@ namespace Octopus.Plugin.OfficialExport2Web
 
             using (WebClient wc = new WebClient())
             {
+                if (method == "GET")
+                {
+                    // QueryString is appended to the address as it is, so each key and value is encoded here.
+                    foreach (var item in data)
+                    {
+                        wc.QueryString[WebUtility.UrlEncode(item.Key)] = WebUtility.UrlEncode(item.Value);
+                    }
+                }
                 // The reply bytes are always decoded as GBK, whatever charset the server declares.
                 // A failed request throws out of this method.
-                string result = Encoding.GetEncoding("GBK").GetString(wc.UploadValues(address, "POST", nvc));
+                byte[] reply = method == "GET" ? wc.DownloadData(address) : wc.UploadValues(address, method, nvc);
+                string result = Encoding.GetEncoding("GBK").GetString(reply);
                 return result;
             }
 

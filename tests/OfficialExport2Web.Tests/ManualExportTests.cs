@@ -96,6 +96,7 @@ namespace Octopus.Plugin.OfficialExport2Web.Tests
 
         [Theory]
         [InlineData("POST")]
+        [InlineData("GET")]
         public void ExportSendsEachRowInOrderWithMappedFieldsAndPassword(string method)
         {
             DataTable table = Table("name", "age");
