@@ -42,8 +42,7 @@ namespace Octopus.Plugin.OfficialExport2Web
                 // The reply bytes are always decoded as GBK, whatever charset the server declares.
                 // A failed request throws out of this method.
                 byte[] reply = method == "GET" ? wc.DownloadData(address) : wc.UploadValues(address, method, nvc);
-                string result = Encoding.GetEncoding("GBK").GetString(reply);
-                return result;
+                return Encoding.GetEncoding("GBK").GetString(reply);
             }
 
         }
